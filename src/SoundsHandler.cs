@@ -34,6 +34,8 @@ public class SoundsHandler : MonoBehaviour {
         else
             StaticVariables.iSoundStatus = 1;
 
+        // A fade still running would write over the new volume until it ends.
+        iTween.Stop(gameObject);
         updateVolumeItween(StaticVariables.iSoundStatus);
         AudioListener.volume = StaticVariables.iSoundStatus;
     }

@@ -1,6 +1,6 @@
-// Stand-in for the iTween tweening script: Hash, ValueTo, ScaleTo and the linear and spring eases,
-// written from the game's calls. Each tween is a component on its target object and advances with
-// the frames while that object is active, then removes itself.
+// Stand-in for the iTween tweening script: Hash, ValueTo, ScaleTo, Stop and the linear and spring
+// eases, written from the game's calls. Each tween is a component on its target object and advances
+// with the frames while that object is active, then removes itself.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -35,6 +35,15 @@ public class iTween : MonoBehaviour
         iTween tween = target.AddComponent<iTween>();
         tween.args = args;
         tween.startScale = target.transform.localScale;
+    }
+
+    /// <summary>
+    /// Ends every tween running on the target where it stands.
+    /// </summary>
+    public static void Stop(GameObject target)
+    {
+        while (target.GetComponent<iTween>() != null)
+            Destroy(target.GetComponent<iTween>());
     }
 
     void Update()

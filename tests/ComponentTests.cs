@@ -75,13 +75,19 @@ public class ComponentTests : WorldTest
     [Fact]
     public void SoundToggleFlipsTheSettingAndTheListener()
     {
+        // Saved off, then turned on while the music's silent fade-up still runs.
+        StaticVariables.iSoundStatus = 0;
         MenuScene.Build();
-        SoundsHandler.Instance.ChangeSoundState();
-        Assert.Equal(0, StaticVariables.iSoundStatus);
-        Assert.Equal(0f, AudioListener.volume);
+        EngineHost.Run(1.5f);
         SoundsHandler.Instance.ChangeSoundState();
         Assert.Equal(1, StaticVariables.iSoundStatus);
         Assert.Equal(1f, AudioListener.volume);
+        EngineHost.Run(2f);
+        Assert.Equal(1f, Music().volume);
+
+        SoundsHandler.Instance.ChangeSoundState();
+        Assert.Equal(0, StaticVariables.iSoundStatus);
+        Assert.Equal(0f, AudioListener.volume);
     }
 
     static PopUpAnimationHandler NewPage()
