@@ -44,8 +44,8 @@ public static class MenuScene
         menu.obj_ThemeSelection = Page("ThemeSelection", 2);
         menu.obj_UnlockTheme_PopUp = Page("UnlockTheme_PopUp", 2);
         ThemeSelectionHandler themes = menu.obj_ThemeSelection.AddComponent<ThemeSelectionHandler>();
-        themes.txt_LevelCount = Enumerable.Range(1, 8).Select(i => new GameObject("Theme" + i).AddComponent<Text>()).ToArray();
-        themes.obj_Lock = Enumerable.Range(1, 8).Select(i => new GameObject("Lock" + i)).ToArray();
+        themes.txt_LevelCount = Enumerable.Range(1, StaticVariables.iTotalThemes).Select(i => new GameObject("Theme" + i).AddComponent<Text>()).ToArray();
+        themes.obj_Lock = Enumerable.Range(1, StaticVariables.iTotalThemes).Select(i => new GameObject("Lock" + i)).ToArray();
         menu.spr_SignIn = new GameObject("SignIn");
         menu.spr_SignOut = NewObject("SignOut");
         menu.txt_SoundOn = new GameObject("SoundOn");
@@ -98,7 +98,7 @@ public static class MenuScene
         if (menu.obj_ThemeSelection.activeSelf)
         {
             ThemeSelectionHandler themes = menu.obj_ThemeSelection.GetComponent<ThemeSelectionHandler>();
-            line += " | themes" + string.Concat(Enumerable.Range(0, 8).Select(i => " " + (i + 1) + ":" + themes.txt_LevelCount[i].text + (themes.obj_Lock[i].activeSelf ? "(locked)" : "")));
+            line += " | themes" + string.Concat(Enumerable.Range(0, StaticVariables.iTotalThemes).Select(i => " " + (i + 1) + ":" + themes.txt_LevelCount[i].text + (themes.obj_Lock[i].activeSelf ? "(locked)" : "")));
         }
         AudioSource music = SoundsHandler.Instance.GetComponent<AudioSource>();
         return line + " | music " + (music.isPlaying ? music.clip.name : "none") + " at " + music.volume.ToString("0.00", CultureInfo.InvariantCulture)

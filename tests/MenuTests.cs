@@ -129,7 +129,7 @@ public class MenuTests : WorldTest
     [Fact]
     public void UnlockAllNeedsAPaidAnswer()
     {
-        for (int i = 1; i <= 8; i++)
+        for (int i = 1; i <= StaticVariables.iTotalThemes; i++)
             PlayerPrefs.SetInt("str_LevelsInTheme" + i, 10 * i);
         Start();
         Click("Play");
