@@ -95,7 +95,7 @@ public class SoundsHandler : MonoBehaviour {
     /// <summary>
     /// iTween calls this by name and needs a single non-overloaded method.
     /// </summary>
-    public void updateVolumeItween(float vl)//To support itweent Callback event, can't call overloaded methods in ontupdate
+    public void updateVolumeItween(float vl)
     {
         _BGSoundsource.volume = vl;
     }
